@@ -253,3 +253,14 @@ public class AdsManager : MonoBehaviour
 		Application.Quit();
 	}
 }
+
+// places in the game where an ad may be shown
+public enum Location {
+	MainMenu,
+	Garage,
+	Preview,
+	Pause,
+	MissionEnd,
+	Quit,
+	MoreGames
+}

@@ -71,3 +71,9 @@ public class Checkpoint : MonoBehaviour
 		}
 	}
 }
+
+public enum CheckpointType {
+	StartLine,
+	Checkpoint,
+	FinishLine
+}

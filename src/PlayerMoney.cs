@@ -62,7 +62,7 @@ public class PlayerMoney : MonoBehaviour {
 	}
 
 	// обращение из вне для установки значения монет
-	public void AddMoney (int _money, bool sound) {
+	public void AddMoney (int _money, bool sound = true) {
 		// Negative amounts subtract.
 		money += _money;
 		SaveMoney();

@@ -41,3 +41,8 @@ public class RoadIcon : MonoBehaviour {
 		triggered = false;
 	}
 }
+
+public enum RoadIconType {
+	Racing,
+	Repair
+}
