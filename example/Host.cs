@@ -37,7 +37,9 @@ public static class Host
 				break;
 			case "enter": Engine.Trigger(Find(w[1]), Find(w[2])); Frame(); break;
 			case "velocity":
-				Find(w[1]).GetComponent<Rigidbody>().velocity = new Vector3(float.Parse(w[2], inv), float.Parse(w[3], inv), float.Parse(w[4], inv));
+				Rigidbody body = Find(w[1]).GetComponent<Rigidbody>();
+				if (!body) throw new HostException(w[1] + " has no Rigidbody");
+				body.velocity = new Vector3(float.Parse(w[2], inv), float.Parse(w[3], inv), float.Parse(w[4], inv));
 				Frame();
 				break;
 			case "wait": Engine.Wait(float.Parse(w[1], inv)); break;

@@ -49,6 +49,14 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void InterstitialShownWhileWaitingLoadsTheLevelAtOnce()
+	{
+		BootToMenu();
+		Run("click MAIN OnBtnPlay", "click city OnBtnLevel", "wait 2", "click AdsManager ShowAds Preview");
+		Assert.Equal("city", Application.loadedLevelName);
+	}
+
+	[Fact]
 	public void LoadingFallsBackToMenuWithoutStoredLevel()
 	{
 		Boot("loading");
