@@ -28,6 +28,8 @@ public static class Scenes
 		return go;
 	}
 
+	static GameObject Ui(string name, Transform parent) { return Obj(name, parent, typeof(RectTransform)); }
+
 	static T Add<T>(GameObject go) where T : Component { return go.AddComponent<T>(); }
 
 	static GameObject Inactive(GameObject go) { go.SetActive(false); return go; }
@@ -35,7 +37,7 @@ public static class Scenes
 	// A UI object with a text.
 	static GameObject Label(string name, Transform parent, string text = "")
 	{
-		GameObject go = Obj(name, parent, typeof(RectTransform));
+		GameObject go = Ui(name, parent);
 		Add<Text>(go).text = text;
 		return go;
 	}
@@ -51,7 +53,7 @@ public static class Scenes
 
 	static void Btns(Transform parent, params string[] names) { foreach (string n in names) Btn(n, parent); }
 
-	static Transform Canvas() { return Obj("Canvas", null, typeof(RectTransform)).transform; }
+	static Transform Canvas() { return Ui("Canvas", null).transform; }
 
 	static GameObject Tagged(string name = "MAIN")
 	{
@@ -86,7 +88,7 @@ public static class Scenes
 
 	static void Logo()
 	{
-		GameObject logo = Obj("Logo", Canvas(), typeof(RectTransform));
+		GameObject logo = Ui("Logo", Canvas());
 		Add<Image>(logo).sprite = new Sprite { name = "logo" };
 		Add<ScreenFader>(logo).nextLevelName = "menu";
 	}
@@ -94,11 +96,11 @@ public static class Scenes
 	static void Menu()
 	{
 		Transform canvas = Canvas();
-		GameObject menu = Obj("Menu", canvas, typeof(RectTransform));
+		GameObject menu = Ui("Menu", canvas);
 		Btns(menu.transform, "Play", "Garage", "FreeRide", "Options", "Rate", "Join", "Join2", "More", "Exit");
-		GameObject options = Inactive(Obj("Options", canvas, typeof(RectTransform)));
+		GameObject options = Inactive(Ui("Options", canvas));
 		Btn("Back", options.transform);
-		AudioOff audio = Add<AudioOff>(Obj("AudioOff", options.transform, typeof(RectTransform)));
+		AudioOff audio = Add<AudioOff>(Ui("AudioOff", options.transform));
 		audio.AudioOnBtn = Btn("AudioOnBtn", audio.transform);
 		audio.AudioOffBtn = Inactive(Btn("AudioOffBtn", audio.transform));
 
@@ -130,8 +132,8 @@ public static class Scenes
 		gui.selectLbl = Label("Selected", canvas, "SELECTED");
 		gui.priceLbl = Label("Price", canvas);
 		gui.buyBtn = Btn("Buy", canvas);
-		gui.lockIcon = Obj("LockIcon", canvas, typeof(RectTransform));
-		gui.moneyTxt = Add<Text>(Obj("Money", canvas, typeof(RectTransform)));
+		gui.lockIcon = Ui("LockIcon", canvas);
+		gui.moneyTxt = Add<Text>(Ui("Money", canvas));
 		gui.dialogBuying = Dialog("DialogBuying", canvas, "Yes", "No");
 		gui.dialogNoMoney = Dialog("DialogNoMoney", canvas, "Ok");
 		gui.dialogNoVideo = Dialog("DialogNoVideo", canvas, "Ok");
@@ -203,7 +205,7 @@ public static class Scenes
 
 	static GameObject Dialog(string name, Transform parent, params string[] buttons)
 	{
-		GameObject go = Inactive(Obj(name, parent, typeof(RectTransform)));
+		GameObject go = Inactive(Ui(name, parent));
 		foreach (string b in buttons) Btn(name + b, go.transform);
 		return go;
 	}
@@ -223,7 +225,7 @@ public static class Scenes
 		part.carPartCategoryName = cat.carPartCategoryName;
 		part.carPartIndex = index;
 		Array.Resize(ref cat.parts, cat.parts.Length + 1);
-		cat.parts[index] = part;
+		cat.parts[cat.parts.Length - 1] = part;
 		return go;
 	}
 
@@ -246,7 +248,7 @@ public static class Scenes
 		level.levelName = name;
 		level.isLocked = locked;
 		level.openingLevelName = opening;
-		Add<Image>(Obj("Lock", go.transform, typeof(RectTransform)));
+		Add<Image>(Ui("Lock", go.transform));
 	}
 
 	static void Loading()
@@ -266,8 +268,8 @@ public static class Scenes
 		Add<Timer>(main);
 		Add<PlayerMoney>(main).withSound = true;
 
-		gui.controlGUICommon = Obj("ControlsCommon", canvas, typeof(RectTransform));
-		Controlsy controls = Add<Controlsy>(Obj("Controls", gui.controlGUICommon.transform, typeof(RectTransform)));
+		gui.controlGUICommon = Ui("ControlsCommon", canvas);
+		Controlsy controls = Add<Controlsy>(Ui("Controls", gui.controlGUICommon.transform));
 		Transform ct = controls.transform;
 		controls.gasPedal1 = Inactive(Btn("Gas", ct));
 		controls.brakePedal1 = Inactive(Btn("Brake", ct));
@@ -276,24 +278,24 @@ public static class Scenes
 		controls.handBrakeGui1 = Inactive(Btn("HandBrake", ct));
 		controls.steeringWheel1 = Inactive(Btn("SteeringWheel", ct));
 
-		gui.selectControl = Obj("SelectControl", canvas, typeof(RectTransform));
+		gui.selectControl = Ui("SelectControl", canvas);
 		ToggleControls toggles = Add<ToggleControls>(gui.selectControl);
 		toggles.toggleGSensor = Toggle("GSensor", gui.selectControl.transform);
 		toggles.toggleArrows = Toggle("Arrows", gui.selectControl.transform);
 		toggles.toggleWheel = Toggle("Wheel", gui.selectControl.transform);
 		Btn("OK", gui.selectControl.transform);
 
-		gui.pauseGUI = Inactive(Obj("Pause", canvas, typeof(RectTransform)));
+		gui.pauseGUI = Inactive(Ui("Pause", canvas));
 		Add<AdsRunAtStart>(gui.pauseGUI).loc = Location.Pause;
 		Btns(gui.pauseGUI.transform, "Resume", "Restart", "Menu");
 		gui.gameOverGUI = Inactive(Label("GameOver", canvas, "GAME OVER"));
-		gui.messagesGUI = Obj("Messages", canvas, typeof(RectTransform));
+		gui.messagesGUI = Ui("Messages", canvas);
 		gui.messages = Inactive(Label("Message", gui.messagesGUI.transform));
-		gui.hudGUI = Obj("Hud", canvas, typeof(RectTransform));
+		gui.hudGUI = Ui("Hud", canvas);
 		gui.money = Label("Money", gui.hudGUI.transform);
 		gui.speedometr = Label("Speed", gui.hudGUI.transform);
 		gui.hudFreeRide = Label("FreeRide", gui.hudGUI.transform, "FREE RIDE");
-		gui.hudRace = Obj("HudRace", canvas, typeof(RectTransform));
+		gui.hudRace = Ui("HudRace", canvas);
 		gui.hudRace.transform.localPosition = V(0, 200, 0);
 		TranslatingPanel slide = Add<TranslatingPanel>(gui.hudRace);
 		slide.translateSpeed = 400;
@@ -301,8 +303,8 @@ public static class Scenes
 		slide.delayBeforeHide = 2;
 		gui.cpCounter = Label("CpCounter", gui.hudRace.transform);
 		gui.timer = Label("Timer", gui.hudRace.transform);
-		gui.briefing = Inactive(Obj("Briefing", canvas, typeof(RectTransform)));
-		Add<Image>(Obj("Image", gui.briefing.transform, typeof(RectTransform)));
+		gui.briefing = Inactive(Ui("Briefing", canvas));
+		Add<Image>(Ui("Image", gui.briefing.transform));
 		Btns(gui.briefing.transform, "StartRace", "CancelRace");
 		gui.floatingMessages = Engine.Prefab(Label("FloatingMessage", null));
 		Add<FloatingMessages>(gui.floatingMessages);
