@@ -296,7 +296,6 @@ public static class Scenes
 		gui.speedometr = Label("Speed", gui.hudGUI.transform);
 		gui.hudFreeRide = Label("FreeRide", gui.hudGUI.transform, "FREE RIDE");
 		gui.hudRace = Ui("HudRace", canvas);
-		gui.hudRace.transform.localPosition = V(0, 200, 0);
 		TranslatingPanel slide = Add<TranslatingPanel>(gui.hudRace);
 		slide.translateSpeed = 400;
 		slide.threshold = 200;

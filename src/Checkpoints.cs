@@ -70,7 +70,11 @@ public class Checkpoints : MonoBehaviour
 	{
 		RecalcCpCount();
 
-		if(showOnlyNearCheckpoint)
+		if(checkpointsCount==0)
+		{
+			finish.SetActive(true);
+		}
+		else if(showOnlyNearCheckpoint)
 		{
 			checkpoints[0].gameObject.SetActive(true);
 		}             

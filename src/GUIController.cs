@@ -29,6 +29,7 @@ public class GUIController : MonoBehaviour
 	
 	Text cpCounterTxt;
 	Text moneyTxt;
+	Color moneyColor;
 	Text timerTxt;
 	Text speedTxt;
 	private bool selectControlWasActive=true;
@@ -42,6 +43,7 @@ public class GUIController : MonoBehaviour
 		messagesTxt = messages.GetComponent<Text>();
 		cpCounterTxt = cpCounter.GetComponent<Text>();
 		moneyTxt = money.GetComponent<Text>();
+		moneyColor = moneyTxt.color;
 		timerTxt = timer.GetComponent<Text>();  
 		speedTxt = speedometr.GetComponent<Text>();  
 	}
@@ -145,17 +147,15 @@ public class GUIController : MonoBehaviour
 	public void ShowMoney(string message, Color clr)
 	{
 		moneyTxt.text = message;
-		// Restores the colour after one second; overlapping calls can leave the flash colour as
-		// the saved colour.
+		// Restores the text's own colour after one second.
 		StartCoroutine("ChangeColor", clr);
 	}
 
 	IEnumerator ChangeColor(Color clr)
 	{
-		Color tmpColor = moneyTxt.color;
 		moneyTxt.color = clr;
 		yield return new WaitForSeconds(1);
-		moneyTxt.color = tmpColor;
+		moneyTxt.color = moneyColor;
 	}
 
 	/// <summary>

@@ -130,6 +130,7 @@ public class GameController2 : MonoBehaviour {
 		Time.timeScale = 1;
 		AudioListener.pause = false;
 		guiCtrl.ShowBrief(false);
+		rivalFinishedFirst = false;
 		
 		
 		Track tr = track[curTrackIndex].GetComponent<Track>();
@@ -279,7 +280,9 @@ public class GameController2 : MonoBehaviour {
 	void TimeIsOut() {
 		track[curTrackIndex].GetComponent<Track>().startPoint.gameObject.SetActive(true);
 		StartCoroutine("PlayerLoseCoroutine");
-		Invoke("HideRival", 5f);
+		// A rival that finished first is already being hidden.
+		if (!rivalFinishedFirst)
+			Invoke("HideRival", 5f);
 	}
 
 	private void CheckForGameComplete() {
@@ -375,10 +378,11 @@ public class GameController2 : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// 0 accelerometer, 2 steering wheel; 1 sets no flag, and earlier flags are never cleared, so
-	/// switching types can leave two set.
+	/// 0 accelerometer, 2 steering wheel; 1 sets no flag. Earlier flags are cleared first.
 	/// </summary>
 	public void SetControlType(int type) {
+		carCtrl.useAccelerometerForSteer = false;
+		carCtrl.steeringWheelControl = false;
 		switch (type) {
 		case 0: // Accelerometer
 			carCtrl.useAccelerometerForSteer = true;

@@ -19,6 +19,11 @@ public class GarageGUIController : MonoBehaviour {
 	public GameObject dialogFreeCoins;
 	
 	public Text moneyTxt;
+	Color moneyColor;
+	
+	void Awake() {
+		moneyColor = moneyTxt.color;
+	}
 	
 	private string prefacePrice = "price : ";
 	
@@ -67,11 +72,9 @@ public class GarageGUIController : MonoBehaviour {
 	}
 	
 	IEnumerator ChangeColor(Color clr) {
-		// Restores the colour saved at start; overlapping calls can save a flash colour and keep
-		// it.
-		Color tmpColor = moneyTxt.color;
+		// Restores the text's own colour, kept in Awake.
 		moneyTxt.color = clr;
 		yield return new WaitForSeconds(1f);
-		moneyTxt.color = tmpColor;
+		moneyTxt.color = moneyColor;
 	}
 }

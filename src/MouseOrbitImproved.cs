@@ -103,6 +103,7 @@ public class MouseOrbitImproved : MonoBehaviour {
 						// lastDist starts at 0, so the first pinch frame always counts as
 						// spreading.
 						lastDist = curDist;
+						distance = Mathf.Clamp(distance, minDistance, maxDistance);
 
 						ManualRotate();
 					}

@@ -27,9 +27,9 @@ public class ScreenFader : MonoBehaviour {
 	
 	void Update () {
 		if (up) {
-			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.time);
+			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.deltaTime);
 		} else {
-			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.time);
+			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.deltaTime);
 			// можно загружать уровень по окончании прозрачности
 			if (image.color.a <= 0.01f && nextLevelName != null && nextLevelName != string.Empty) {
 				Application.LoadLevel(nextLevelName);

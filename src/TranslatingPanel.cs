@@ -38,19 +38,19 @@ public class TranslatingPanel : MonoBehaviour {
 
 	// показываем на экране
 	public void Show (bool show) {
-		// true slides the panel down to local y 0; false waits delayBeforeHide seconds and then
-		// slides it up until y reaches threshold.
+		// true slides the panel up until y reaches threshold; false waits delayBeforeHide seconds
+		// and then slides it down to local y 0.
 		if (show) {
-			isTranslateDown = true;
+			isTranslateUp = true;
 		} else {
 			StartCoroutine("HudRaceSetInactive");
 		}
 	}
 
-	// выезжаем панель наверх, подождав задержку
+	// прячем панель вниз, подождав задержку
 	IEnumerator HudRaceSetInactive () {
 		yield return new WaitForSeconds(delayBeforeHide);
-		isTranslateUp = true;
+		isTranslateDown = true;
 	}
 
 }

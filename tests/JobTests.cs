@@ -23,11 +23,13 @@ public class JobTests : GameTest
 	public void J2_LogoFadesInThenOutToMenu()
 	{
 		Boot("logo");
-		Run("wait 1");
-		Assert.True(Find("Logo").GetComponent<Image>().color.a > 0.9f);
-		Run("wait 3.8");
-		Assert.Equal("logo", Application.loadedLevelName);
 		Run("wait 0.5");
+		Assert.InRange(Find("Logo").GetComponent<Image>().color.a, 0.3f, 0.7f);
+		Run("wait 4.5");
+		Assert.True(Find("Logo").GetComponent<Image>().color.a > 0.8f);
+		Run("wait 1");
+		Assert.Equal("logo", Application.loadedLevelName);
+		Run("wait 1");
 		Assert.Equal("menu", Application.loadedLevelName);
 	}
 
@@ -182,9 +184,10 @@ public class JobTests : GameTest
 		Run("touch 100 100 10 0");
 		float y2 = Find("Camera").transform.eulerAngles.y;
 		Assert.Equal(y1 + 35, y2, 0);
-		float d = Vector3.Distance(Pos("Camera"), Pos("CarSpot"));
 		Run("touch 100 100 5 0 200 100 -5 0");
-		Assert.True(Vector3.Distance(Pos("Camera"), Pos("CarSpot")) > d);
+		Assert.Equal(1.5f, Vector3.Distance(Pos("Camera"), Pos("CarSpot")), 3);
+		Run("touch 100 100 5 0 150 100 -5 0");
+		Assert.Equal(1.4f, Vector3.Distance(Pos("Camera"), Pos("CarSpot")), 3);
 		Run("wait 4");
 		Assert.Equal(y2, Find("Camera").transform.eulerAngles.y, 0);
 		Run("wait 2");
@@ -257,7 +260,7 @@ public class JobTests : GameTest
 		Run("wait 1.1");
 		Assert.Contains("adsInMainMenu", Log.Substring(Log.IndexOf("Loaded scene: city")));
 		Run("wait 3");
-		Assert.Equal(200, Find("HudRace").transform.localPosition.y, 0);
+		Assert.Equal(0, Find("HudRace").transform.localPosition.y, 0);
 	}
 
 	[Fact]
@@ -288,6 +291,8 @@ public class JobTests : GameTest
 		Assert.True(Find("Arrows").GetComponent<Toggle>().isOn);
 		Run("click SelectControl OnSelectControls 2", "click SelectControl OnBtnOkSelectedControls");
 		Assert.True(Shown("SteeringWheel") && !Shown("Left"));
+		Run("click MAIN GameController2.SetControlType 1");
+		Assert.True(Shown("Left") && !Shown("SteeringWheel"));
 	}
 
 	[Fact]
@@ -309,7 +314,7 @@ public class JobTests : GameTest
 		Boot("city");
 		StartRace(0);
 		Run("enter CP0.1 Car0", "wait 0.5");
-		Assert.Equal(0, Find("HudRace").transform.localPosition.y, 1);
+		Assert.Equal(200, Find("HudRace").transform.localPosition.y, 0);
 		RectTransform floating = (RectTransform)Find("FloatingMessage(Clone)").transform;
 		Assert.True(floating.localPosition.y > 40 && floating.GetComponent<Text>().color.a < 0.6f);
 		Assert.True(Find("ExpandingMessage(Clone)").transform.localScale.x > 50);

@@ -102,6 +102,18 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
+	public void TrackWithoutCheckpointsOpensTheFinishAtTheStart()
+	{
+		Boot("city");
+		Transform checkpoints = Find("Track1").GetComponent<Track>().checkpoints;
+		foreach (string cp in new[] { "CP1.1", "CP1.2", "CP1.3" }) Object.DestroyImmediate(checkpoints.Find(cp).gameObject);
+		StartRace(1);
+		Assert.Equal("0 /1", Text("CpCounter"));
+		Run("enter Finish1 Car0");
+		Assert.Equal("YOU WIN", Text("Message"));
+	}
+
+	[Fact]
 	public void CheckpointsBeforeTheTimerStartsPayNothing()
 	{
 		Boot("city");
@@ -134,6 +146,20 @@ public class RuleTests : GameTest
 		Assert.Equal("YOU LOSE", Text("Message"));
 		Assert.False(Shown("Checkpoints0"));
 		Assert.True(Shown("Icon0") && Shown("Icon1"));
+	}
+
+	[Fact]
+	public void RivalFirstThenTimeOutLeavesTheNextRaceToWin()
+	{
+		Boot("city");
+		StartRace(0);
+		Run("enter RivalFinish0 RivalCollider0", "wait 60");
+		Assert.Equal("YOU LOSE", Text("Message"));
+		StartRace(0);
+		Run("enter CP0.1 Car0", "enter CP0.2 Car0", "enter Finish0 Car0");
+		Assert.Equal("YOU WIN", Text("Message"));
+		Run("wait 5.1");
+		Assert.False(Shown("Rival0"));
 	}
 
 	[Fact]
