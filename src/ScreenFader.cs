@@ -7,8 +7,8 @@ public class ScreenFader : MonoBehaviour {
 	public string nextLevelName;
 
 	Image image;
-	Color32 colorWhite = new Color32(255, 255, 255, 0);
-	Color32 colorBlack = new Color32(255, 255, 255, 255);
+	Color32 colorTransparent = new Color32(255, 255, 255, 0);
+	Color32 colorOpaque = new Color32(255, 255, 255, 255);
 	bool up = true;
 
 	/// <summary>
@@ -17,7 +17,7 @@ public class ScreenFader : MonoBehaviour {
 	/// </summary>
 	void Awake() {
 		image = GetComponent<Image>();
-		image.color = colorWhite;
+		image.color = colorTransparent;
 		Invoke("ShowLogo", showLogoDelay);
 	}
 
@@ -27,9 +27,9 @@ public class ScreenFader : MonoBehaviour {
 	
 	void Update () {
 		if (up) {
-			image.color = Color32.Lerp(image.color, colorBlack, fadeSpeed * Time.deltaTime);
+			image.color = Color32.Lerp(image.color, colorOpaque, fadeSpeed * Time.deltaTime);
 		} else {
-			image.color = Color32.Lerp(image.color, colorWhite, fadeSpeed * Time.deltaTime);
+			image.color = Color32.Lerp(image.color, colorTransparent, fadeSpeed * Time.deltaTime);
 			// можно загружать уровень по окончании прозрачности
 			if (image.color.a <= 0.01f && nextLevelName != null && nextLevelName != string.Empty) {
 				Application.LoadLevel(nextLevelName);
