@@ -50,7 +50,7 @@ public class GUIController : MonoBehaviour
 
 	void Start()
 	{
-		selectControl.gameObject.SetActive(true);
+		selectControl.SetActive(true);
 	}
 
 	public void Pause(bool pause)

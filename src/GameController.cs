@@ -119,7 +119,7 @@ public class GameController : MonoBehaviour {
 			
 			guiCtrl.ShowBrief(true);
 			
-			Track tr = track[num].GetComponent<Track>();
+			Track tr = track[num];
 			// Set later for each point. 
 			guiCtrl.SetBriefPic(tr.image); 
 			
@@ -150,7 +150,7 @@ public class GameController : MonoBehaviour {
 			// ShowAnotherRaceIcons reads tr.trackNum; the two must agree for icons to hide.
 			PlayerPrefs.SetInt("Track" + curTrackIndex, 1);
 			
-			Track tr = track[curTrackIndex].GetComponent<Track>();
+			Track tr = track[curTrackIndex];
 			tr.completedCheckIcon.enabled = true;
 			if (!tr.hideAfterComplete)
 				tr.startPoint.gameObject.SetActive(true);
@@ -171,7 +171,7 @@ public class GameController : MonoBehaviour {
 			if (gameCompleted) {
 				// All races completed: show every race start point
 				foreach (Track trk in track)
-					trk.GetComponent<Track>().startPoint.gameObject.SetActive(true);
+					trk.startPoint.gameObject.SetActive(true);
 			}
 			// HideRival after 5 s leaves time for the win message; StartRace cancels it if a new
 			// race begins first.
@@ -184,7 +184,7 @@ public class GameController : MonoBehaviour {
 					guiCtrl.ShowCPCounter(msg);
 				}
 			}
-			track[curTrackIndex].GetComponent<Track>().startPoint.gameObject.SetActive(true);
+			track[curTrackIndex].startPoint.gameObject.SetActive(true);
 			StartCoroutine("PlayerLoseCoroutine");
 			// Reset here so the next race starts with the player considered ahead.
 			rivalFinishedFirst = false;
@@ -208,7 +208,7 @@ public class GameController : MonoBehaviour {
 	/// Invoked by name, so renaming it breaks whatever sends TimeIsOut.
 	/// </summary>
 	void TimeIsOut() {
-		track[curTrackIndex].GetComponent<Track>().startPoint.gameObject.SetActive(true);
+		track[curTrackIndex].startPoint.gameObject.SetActive(true);
 		StartCoroutine("PlayerLoseCoroutine");
 		Invoke("HideRival", 5f);
 	}
@@ -230,7 +230,7 @@ public class GameController : MonoBehaviour {
 		ShowAnotherRaceIcons(true);
 		guiCtrl.SetRaceHud(isRace);
 		// Checkpoints are disabled on a loss; StartRace re-enables them for the next attempt.
-		track[curTrackIndex].GetComponent<Track>().checkpoints.gameObject.SetActive(false);
+		track[curTrackIndex].checkpoints.gameObject.SetActive(false);
 		
 		guiCtrl.LoseMessage();
 
@@ -284,7 +284,7 @@ public class GameController : MonoBehaviour {
 	public void ResetCar() {
 		curCar.transform.position = resetPoint.position;
 		if (lookAtPoint)
-			curCar.transform.LookAt(new Vector3(lookAtPoint.transform.position.x, curCar.transform.position.y, lookAtPoint.transform.position.z));
+			curCar.transform.LookAt(new Vector3(lookAtPoint.position.x, curCar.transform.position.y, lookAtPoint.position.z));
 		else
 			curCar.transform.rotation = Quaternion.LookRotation(-resetPoint.right);
 	}
@@ -308,7 +308,7 @@ public class GameController : MonoBehaviour {
 		
 		// Copies the chosen track's settings over the inspector values; later code reads these
 		// fields.
-		Track tr = track[curTrackIndex].GetComponent<Track>();
+		Track tr = track[curTrackIndex];
 		guiCtrl.SetBriefPic(tr.image);
 		startPoint = tr.startPoint;
 		timeToWin = tr.timeToWin;
@@ -321,8 +321,8 @@ public class GameController : MonoBehaviour {
 		AudioListener.pause = false;
 		guiCtrl.ShowBrief(false);
 		
-		track[curTrackIndex].GetComponent<Track>().checkpoints.gameObject.SetActive(true);
-		track[curTrackIndex].GetComponent<Track>().startPoint.gameObject.SetActive(false);
+		track[curTrackIndex].checkpoints.gameObject.SetActive(true);
+		track[curTrackIndex].startPoint.gameObject.SetActive(false);
 		rival.SetActive(true);
 		rival.transform.position = rivalStartPoint.position;
 		rival.transform.rotation = rivalStartPoint.rotation;
@@ -333,10 +333,10 @@ public class GameController : MonoBehaviour {
 		curCar.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;	// set initial angularVelocity of player
 		
 				
-		curCar.transform.rotation = startPoint.transform.rotation;
+		curCar.transform.rotation = startPoint.rotation;
 		// Keeps the car's current height and takes only x and z from the start point, so it is not
 		// dropped into or above the ground.
-		curCar.transform.position = new Vector3(startPoint.transform.position.x, curCar.transform.position.y, startPoint.transform.position.z);
+		curCar.transform.position = new Vector3(startPoint.position.x, curCar.transform.position.y, startPoint.position.z);
 		cam.SendMessage("Reset");
 		SetResetPoint(startPoint);
 		
@@ -400,7 +400,7 @@ public class GameController : MonoBehaviour {
 		rival.rigidbody.velocity = Vector3.zero;
 		rival.rigidbody.angularVelocity = Vector3.zero;
 		rival.GetComponent<SmartAICar2_3>().enabled = false;
-		rival.gameObject.SetActive(false);
+		rival.SetActive(false);
 		rival.transform.position = rivalStartPoint.position;
 		rival.transform.rotation = rivalStartPoint.rotation;
 		// Cleared so StartRace knows no rival is out; a second HideRival before the next race

@@ -85,7 +85,7 @@ public class GameController2 : MonoBehaviour {
 			
 			guiCtrl.ShowBrief(true);
 			
-			Track tr = track[num].GetComponent<Track>();
+			Track tr = track[num];
 			// Set later for each point. 
 			guiCtrl.SetBriefPic(tr.image);
 			
@@ -133,7 +133,7 @@ public class GameController2 : MonoBehaviour {
 		rivalFinishedFirst = false;
 		
 		
-		Track tr = track[curTrackIndex].GetComponent<Track>();
+		Track tr = track[curTrackIndex];
 		startPoint = tr.startPoint;
 		timeToWin = tr.timeToWin;
 		rewardForCheckpoint = tr.rewardForCheckpoint;
@@ -141,8 +141,8 @@ public class GameController2 : MonoBehaviour {
 		rival = tr.rival;
 		rivalStartPoint = tr.rivalStartPoint;
 		
-		track[curTrackIndex].GetComponent<Track>().checkpoints.gameObject.SetActive(true);
-		track[curTrackIndex].GetComponent<Track>().startPoint.gameObject.SetActive(false);
+		track[curTrackIndex].checkpoints.gameObject.SetActive(true);
+		track[curTrackIndex].startPoint.gameObject.SetActive(false);
 		rival.SetActive(true);
 		rival.transform.position = rivalStartPoint.position;
 		rival.transform.rotation = rivalStartPoint.rotation;
@@ -153,9 +153,9 @@ public class GameController2 : MonoBehaviour {
 		curCar.GetComponent<Rigidbody>().angularVelocity = Vector3.zero;	// set initial angularVelocity of player
 		
 				
-		curCar.transform.rotation = startPoint.transform.rotation;
+		curCar.transform.rotation = startPoint.rotation;
 		// Only x and z come from the start point; the car keeps its height.
-		curCar.transform.position = new Vector3(startPoint.transform.position.x, curCar.transform.position.y, startPoint.transform.position.z);
+		curCar.transform.position = new Vector3(startPoint.position.x, curCar.transform.position.y, startPoint.position.z);
 		
 		guiCtrl.Countdown();
 		StartCoroutine("CountdownStarted");
@@ -210,7 +210,7 @@ public class GameController2 : MonoBehaviour {
 			// completed icons to hide.
 			PlayerPrefs.SetInt("Track" + curTrackIndex, 1);
 
-			Track tr = track[curTrackIndex].GetComponent<Track>();
+			Track tr = track[curTrackIndex];
 			tr.completedCheckIcon.enabled = true;
 			if (!tr.hideAfterComplete)
 				tr.startPoint.gameObject.SetActive(true);
@@ -231,7 +231,7 @@ public class GameController2 : MonoBehaviour {
 			if (gameCompleted) {
 				// All races completed: show every race start point
 				foreach (Track trk in track)
-					trk.GetComponent<Track>().startPoint.gameObject.SetActive(true);
+					trk.startPoint.gameObject.SetActive(true);
 			}
 			Invoke("ShowAds", 1f);
 			Invoke("HideRival", 5f);
@@ -242,7 +242,7 @@ public class GameController2 : MonoBehaviour {
 					guiCtrl.ShowCPCounter(msg);
 				}
 			}
-			track[curTrackIndex].GetComponent<Track>().startPoint.gameObject.SetActive(true);
+			track[curTrackIndex].startPoint.gameObject.SetActive(true);
 			StartCoroutine("PlayerLoseCoroutine");
 			// Reset so the next race starts with the player ahead.
 			rivalFinishedFirst = false;
@@ -261,7 +261,7 @@ public class GameController2 : MonoBehaviour {
 		rival.rigidbody.velocity = Vector3.zero;
 		rival.rigidbody.angularVelocity = Vector3.zero;
 		rival.GetComponent<SmartAICar2_3>().enabled = false;
-		rival.gameObject.SetActive(false);
+		rival.SetActive(false);
 		rival.transform.position = rivalStartPoint.position;
 		rival.transform.rotation = rivalStartPoint.rotation;
 		// Null marks no rival out; StartRace checks it.
@@ -278,7 +278,7 @@ public class GameController2 : MonoBehaviour {
 	}
 
 	void TimeIsOut() {
-		track[curTrackIndex].GetComponent<Track>().startPoint.gameObject.SetActive(true);
+		track[curTrackIndex].startPoint.gameObject.SetActive(true);
 		StartCoroutine("PlayerLoseCoroutine");
 		// A rival that finished first is already being hidden.
 		if (!rivalFinishedFirst)
@@ -318,7 +318,7 @@ public class GameController2 : MonoBehaviour {
 		isRace = false;
 		ShowAnotherRaceIcons(true);
 		guiCtrl.SetRaceHud(isRace);
-		track[curTrackIndex].GetComponent<Track>().checkpoints.gameObject.SetActive(false);
+		track[curTrackIndex].checkpoints.gameObject.SetActive(false);
 		
 		guiCtrl.LoseMessage();
 
@@ -372,7 +372,7 @@ public class GameController2 : MonoBehaviour {
 	public void ResetCar() {
 		curCar.transform.position = resetPoint.position;
 		if (lookAtPoint)
-			curCar.transform.LookAt(new Vector3(lookAtPoint.transform.position.x, curCar.transform.position.y, lookAtPoint.transform.position.z));
+			curCar.transform.LookAt(new Vector3(lookAtPoint.position.x, curCar.transform.position.y, lookAtPoint.position.z));
 		else
 			curCar.transform.rotation = Quaternion.LookRotation(resetPoint.forward);
 	}

@@ -85,7 +85,7 @@ public class ReplaceablePart : MonoBehaviour {
 		if (part.GetComponent<MeshFilter>()) {
 			car.SendMessage("SetDeformMeshes", part.GetComponent<MeshFilter>(), SendMessageOptions.DontRequireReceiver);
 		}
-		if (part.transform.childCount > 0) {
+		if (part.childCount > 0) {
 			foreach (Transform child in part) {
 				if (child.GetComponent<MeshFilter>()) {
 					car.SendMessage("SetDeformMeshes", child.GetComponent<MeshFilter>(), SendMessageOptions.DontRequireReceiver);
