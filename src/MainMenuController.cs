@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 
 public class MainMenuController : MonoBehaviour {
 
@@ -27,9 +26,8 @@ public class MainMenuController : MonoBehaviour {
 	}
 
 	public void OnBtnRate () {
-		// Both checks test for the empty string; an empty identifier only logs instead of opening
-		// the store page.
-		if (bundleIdentifier != String.Empty && !bundleIdentifier.Equals(string.Empty)) {
+		// An empty identifier only logs instead of opening the store page.
+		if (!bundleIdentifier.Equals(string.Empty)) {
 			Application.OpenURL("https://play.google.com/store/apps/details?id=" + bundleIdentifier);
 		} else {
 			Debug.Log("Google Play Game Link not defined");
@@ -60,7 +58,7 @@ public class MainMenuController : MonoBehaviour {
 	/// An empty link only logs a message.
 	/// </summary>
 	public void OnBtnJoin () {
-		if (socialGroupLink != String.Empty && !socialGroupLink.Equals(string.Empty)) {
+		if (!socialGroupLink.Equals(string.Empty)) {
 			Application.OpenURL(socialGroupLink);
 		} else {
 			Debug.Log("Social Group Link not defined");
@@ -68,7 +66,7 @@ public class MainMenuController : MonoBehaviour {
 	}
 
 	public void OnBtnJoin2 () {
-		if (socialGroupLink2 != String.Empty && !socialGroupLink2.Equals(string.Empty)) {
+		if (!socialGroupLink2.Equals(string.Empty)) {
 			Application.OpenURL(socialGroupLink2);
 		} else {
 			Debug.Log("Social Group Link not defined");

@@ -38,7 +38,7 @@ public class PlayerMoney : MonoBehaviour {
 
 		if (PlayerPrefs.HasKey("money")) {
 			money = PlayerPrefs.GetInt("money");
-			hash = Utilities.Md5Sum(money + string.Empty);
+			hash = Utilities.Md5Sum(money.ToString());
 		}
 		if (PlayerPrefs.HasKey(verifyField)) {
 			verifyHash = PlayerPrefs.GetString(verifyField);
@@ -50,9 +50,9 @@ public class PlayerMoney : MonoBehaviour {
 		
 		// Only one display is updated here, preferring GUIController; AddMoney updates both.
 		if (guiCtrl) {
-			guiCtrl.ShowMoney(preface + string.Empty + money);
+			guiCtrl.ShowMoney(preface + money);
 		} else if (garageGuiCtrl) {
-			garageGuiCtrl.ShowMoney(preface + string.Empty + money);
+			garageGuiCtrl.ShowMoney(preface + money);
 		}
 	}
 	
@@ -68,10 +68,10 @@ public class PlayerMoney : MonoBehaviour {
 		SaveMoney();
 
 		if (guiCtrl) {
-			guiCtrl.ShowMoney(preface + string.Empty + money, new Color(1, 0, 0, 0.5f));
+			guiCtrl.ShowMoney(preface + money, new Color(1, 0, 0, 0.5f));
 		}
 		if (garageGuiCtrl) {
-			garageGuiCtrl.ShowMoney(preface + string.Empty + money, new Color(1, 0, 0, 0.5f));
+			garageGuiCtrl.ShowMoney(preface + money, new Color(1, 0, 0, 0.5f));
 		}
 		if (withSound && sound) {
 			GetComponent<AudioSource>().Play();
@@ -83,7 +83,7 @@ public class PlayerMoney : MonoBehaviour {
 		// The amount and its hash must be written together; writing "money" alone would make the
 		// next load reset the wallet to 0.
 		PlayerPrefs.SetInt("money", money);
-		PlayerPrefs.SetString(Utilities.moneyVerifyField, Utilities.Md5Sum(money + string.Empty));
+		PlayerPrefs.SetString(Utilities.moneyVerifyField, Utilities.Md5Sum(money.ToString()));
 	}
 
 }
