@@ -3,12 +3,12 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test a job (J1 to J21), as a player would meet it.
+/// One test a job, as a player would meet it.
 /// </summary>
 public class JobTests : GameTest
 {
 	[Fact]
-	public void J1_BootSetsUpAdsOnceAndGoesOn()
+	public void BootSetsUpAdsOnceAndGoesOn()
 	{
 		Host.Boot();
 		AdsManager first = AdsManager.Instance;
@@ -20,7 +20,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J2_LogoFadesInThenOutToMenu()
+	public void LogoFadesInThenOutToMenu()
 	{
 		Boot("logo");
 		Run("wait 0.5");
@@ -34,7 +34,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J3_MenuButtons()
+	public void MenuButtons()
 	{
 		Boot("menu");
 		Run("click MAIN OnBtnOptions true", "click AudioOff OnBtnAudio false", "click MAIN OnBtnRate", "click MAIN OnBtnJoin", "click MAIN OnBtnJoin2");
@@ -48,7 +48,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J4_MainMenuAdsTakeTurns()
+	public void MainMenuAdsTakeTurns()
 	{
 		BootToMenu();
 		Assert.Contains("AdColony: video played", Log);
@@ -60,7 +60,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J5_LevelPressSlidesToCentreThenLoads()
+	public void LevelPressSlidesToCentreThenLoads()
 	{
 		Boot("levels");
 		Assert.True(Find("city2").transform.Find("Lock").gameObject.activeSelf);
@@ -75,7 +75,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J6_LoadingLoadsStoredLevelAfterFiveSeconds()
+	public void LoadingLoadsStoredLevelAfterFiveSeconds()
 	{
 		PlayerPrefs.SetString("playerLevel", "city2");
 		Boot("loading");
@@ -86,7 +86,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J7_GarageBrowsesAndSelects()
+	public void GarageBrowsesAndSelects()
 	{
 		PlayerPrefs.SetInt("Car1Open", 1);
 		Boot("garage");
@@ -102,7 +102,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J8_BuyingACar()
+	public void BuyingACar()
 	{
 		StoreMoney(600);
 		Boot("garage");
@@ -115,7 +115,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J9_FreeCoinsByRewardedVideo()
+	public void FreeCoinsByRewardedVideo()
 	{
 		BootToMenu();
 		Run("click MAIN OnBtnGarage", "click MAIN OnBtnFreeCoins");
@@ -133,7 +133,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J10_MoneyLoadsAddsAndSaves()
+	public void MoneyLoadsAddsAndSaves()
 	{
 		StoreMoney(300);
 		Boot("city");
@@ -145,7 +145,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J11_TuningPartsAreFittedAndRemembered()
+	public void TuningPartsAreFittedAndRemembered()
 	{
 		Boot("garage");
 		Run("click MAIN OnBtnTuningPart TowHitch", "click MAIN OnBtnTuningPart Stripes", "click MAIN OnBtnTuningPart Lowered");
@@ -165,7 +165,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J12_PaintColoursCarAndButtons()
+	public void PaintColoursCarAndButtons()
 	{
 		Boot("garage");
 		Assert.Equal(new Color(0, 0, 1, 0.8f).ToString(), Find("Color1").GetComponent<Image>().color.ToString());
@@ -174,7 +174,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J13_GarageCameraSpinsAndFollowsTouches()
+	public void GarageCameraSpinsAndFollowsTouches()
 	{
 		Boot("garage");
 		float y0 = Find("Camera").transform.eulerAngles.y;
@@ -195,7 +195,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J14_RaceKeepsSelectedCarWithCameraAndSpeed()
+	public void RaceKeepsSelectedCarWithCameraAndSpeed()
 	{
 		PlayerPrefs.SetInt("SelectedCarIndex", 1);
 		Boot("city");
@@ -208,7 +208,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J15_RoadIconBriefAndStart()
+	public void RoadIconBriefAndStart()
 	{
 		Boot("city");
 		Run("enter Icon0 Car0");
@@ -228,7 +228,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J16_CheckpointsCountAndPay()
+	public void CheckpointsCountAndPay()
 	{
 		Boot("city");
 		StartRace(0);
@@ -245,7 +245,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J17_PlayerWins()
+	public void PlayerWins()
 	{
 		BootToMenu();
 		Run("click MAIN OnBtnFreeRide");
@@ -264,7 +264,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J18_PauseRestartMenu()
+	public void PauseRestartMenu()
 	{
 		Boot("city");
 		Run("key Escape");
@@ -279,7 +279,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J19_ControlTypeChosenAndShown()
+	public void ControlTypeChosenAndShown()
 	{
 		Boot("city");
 		Assert.True(Find("GSensor").GetComponent<Toggle>().isOn);
@@ -296,7 +296,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J20_ArrowFollowsCarAndIconsSpin()
+	public void ArrowFollowsCarAndIconsSpin()
 	{
 		Boot("city");
 		Find("Car0").transform.position = new Vector3(5, 1, 7);
@@ -309,7 +309,7 @@ public class JobTests : GameTest
 	}
 
 	[Fact]
-	public void J21_HudMessagesPanelAndTimer()
+	public void HudMessagesPanelAndTimer()
 	{
 		Boot("city");
 		StartRace(0);
